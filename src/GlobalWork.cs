@@ -584,10 +584,6 @@ public class GlobalWork : SingletonMonoBehaviour<GlobalWork> {
 			msgAreaChange[2] = mission.AREA_CHANGE3;
 			msgAreaChange[3] = mission.AREA_CHANGE4;
 
-			// This parse runs without the empty check above, so an empty CLEAR_DIAMETER makes
-			// float.Parse throw a FormatException here.
-			f32ClearDiameter = float.Parse(mission.CLEAR_DIAMETER, CultureInfo.InvariantCulture);
-
 			var clearType = mission.CLEAR_TYPE;
 			// An unknown CLEAR_TYPE leaves u8GameType at the value set by the previous mission.
 			switch (clearType)
