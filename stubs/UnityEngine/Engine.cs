@@ -61,7 +61,15 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		static Object Load(string path, Type type) { return LoadFile(Path.Combine(Application.dataPath, "Resources"), path, type); }
+		/// <summary>The same asset object for the same path, until the host unloads the scene.</summary>
+		internal static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+
+		static Object Load(string path, Type type)
+		{
+			if (!loaded.TryGetValue((path, type), out var obj) || obj == null)
+				loaded[(path, type)] = obj = LoadFile(Path.Combine(Application.dataPath, "Resources"), path, type);
+			return obj;
+		}
 
 		internal static Object LoadFile(string folder, string path, Type type)
 		{
