@@ -17,7 +17,7 @@ public abstract class Scene : IDisposable
 		Rewired.ReInput.players.Clear();
 	}
 
-	public void Dispose() { Host.Reset(); }
+	public virtual void Dispose() { Host.Reset(); }
 
 	/// <summary>Adds T to an inactive object, sets its serialized fields, then activates it.</summary>
 	protected static T Create<T>(string name, params (string, object)[] fields) where T : Component
