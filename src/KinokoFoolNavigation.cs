@@ -26,14 +26,22 @@ public class KinokoFoolNavigation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A route of ROOT_NUM random waypoints, so it is never empty.
+	/// A route of ROOT_NUM random waypoints from where it stands, so it is never empty; a waypoint
+	/// where it already stands gives way to the next one in the list.
 	/// </summary>
 	public List<Transform> GetNaveRoot(Transform from)
 	{
 		var root = new List<Transform>();
+		Vector3 pos = from.localPosition;
 		for (int i = 0; i < ROOT_NUM; i++)
 		{
-			root.Add(_listPoint[Random.Range(0, _listPoint.Count)]);
+			Transform point = _listPoint[Random.Range(0, _listPoint.Count)];
+			if (point.localPosition == pos)
+			{
+				point = _listPoint[(_listPoint.IndexOf(point) + 1) % _listPoint.Count];
+			}
+			root.Add(point);
+			pos = point.localPosition;
 		}
 		return root;
 	}

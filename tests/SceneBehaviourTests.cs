@@ -76,6 +76,8 @@ public class SceneBehaviourTests : Scene
 		var stop = body.localPosition;
 		Frames(100);
 
+		Assert.False(IsWaypoint(stop));
+
 		Near(stop, body.localPosition);
 	}
 
