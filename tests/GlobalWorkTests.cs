@@ -227,7 +227,7 @@ public class GlobalWorkTests : Scene
 		Assert.Equal(ParticleSystemScalingMode.Hierarchy, light.main.scalingMode);
 		Assert.True(light.main.useUnscaledTime);
 		Assert.False(other.main.useUnscaledTime);
-		Assert.Equal("Spark", light.GetComponent<Renderer>().sharedMaterial.name);
+		Assert.Equal("Spark", light.gameObject.GetComponent<Renderer>().sharedMaterial.name);
 		Assert.Equal("TVMaterialCollection", tv.sharedMaterial.name);
 		Assert.Same(gw.matTV, soccer.sharedMaterial);
 		var m = body.sharedMaterials;
