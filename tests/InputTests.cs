@@ -96,7 +96,7 @@ public class InputTests : Scene
 	[Fact]
 	public void JapaneseDualShockSwapsThePadButtonsOnly()
 	{
-		var joystick = Plug(0, "Sony DualShock 4");
+		var joystick = Plug(0, "DualShock 4");
 		InputController.Instance.Language = LANGUAGE.JAPANESE;
 		joystick.buttons.Add("B");
 

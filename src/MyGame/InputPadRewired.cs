@@ -43,9 +43,7 @@ namespace MyGame
                         {
                             foreach (var stick in player.controllers.Joysticks)
                             {
-                                // IndexOf must be > 0, so a name that starts with "DualShock"
-                                // (index 0) does not count. The same test is used in IsDualShock.
-                                if (stick.name.IndexOf("DualShock") > 0)
+                                if (stick.name.IndexOf("DualShock") >= 0)
                                 {
                                     return InputStatus.IconType.PS4;
                                 }
@@ -108,7 +106,7 @@ namespace MyGame
                 {
                     foreach (var stick in player.controllers.Joysticks)
                     {
-                        if (stick.name.IndexOf("DualShock") > 0)
+                        if (stick.name.IndexOf("DualShock") >= 0)
                         {
                             return true;
                         }
