@@ -277,6 +277,12 @@ public class SaveManager2
             }
         }
 
+        // When a size is given, a file of another size (truncated or damaged) is not read
+        if (sizeCheck != 0 && data.Length != sizeCheck)
+        {
+            return false;
+        }
+
         return true;
     }
 
@@ -442,7 +448,7 @@ public class SaveManager2
             }
 
             //現在時刻を保存する
-            gWork.saveYMD = System.DateTime.Now.ToString("yyyy/MM/dd").ToCharArray();
+            gWork.saveYMD = System.DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture).ToCharArray();
             foreach(var i in gWork.saveYMD)
             {
                 w.Write(i);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using MyGame;
 using UnityEngine;
@@ -30,6 +31,8 @@ public class SaveTests : Scene
 	[Fact]
 	public void SlotSavedIsLoadedBack()
 	{
+		// A culture whose date separator is not one character long
+		CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
 		gw.u32MoonMaxSize = 12;
 		gw.siMission[43].u32CatchRanking[2] = 5;
 		gw.siMission[43].u8SwPresent = 1;
